@@ -170,7 +170,10 @@ namespace UnityEngine
             time += Time.deltaTime;
             Physics2D.Snapshot();
             RunStarts();
+            Each("FixedUpdate");
             Each("Update");
+            RunStarts();
+            Physics2D.Simulate();
             foreach (Coroutine c in coroutines.ToList())
             {
                 if (c.done || c.owner.destroyed) continue;
@@ -184,9 +187,6 @@ namespace UnityEngine
                 Call(i.owner, i.method);
             }
             invokes.RemoveAll(i => i.cancelled || i.owner.destroyed);
-            RunStarts();
-            Each("FixedUpdate");
-            Physics2D.Simulate();
             Engine.labels.Clear();
             Each("OnGUI");
             foreach (Object o in destroyQueue.ToList()) DestroyNow(o);

@@ -34,10 +34,6 @@ public class LevelPickManager : MonoBehaviour
             instance = this;
         }
 
-        // This overwrites the saved unlock progress with 85 every time this scene loads, before
-        // Start reads it.
-        PlayerPrefs.SetInt("level unlock", 85);
-       
     }
     void Start()
     {

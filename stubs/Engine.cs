@@ -34,7 +34,11 @@ namespace UnityEngine
         /// <summary>Clears objects (kept ones too), time, input, log and PlayerPrefs in memory.</summary>
         public static void Clear()
         {
-            foreach (GameObject g in World.objects) g.destroyed = true;
+            foreach (GameObject g in World.objects)
+            {
+                g.destroyed = true;
+                foreach (Component c in g.components) c.destroyed = true;
+            }
             World.objects.Clear();
             World.coroutines.Clear();
             World.invokes.Clear();

@@ -47,7 +47,7 @@ namespace UnityEngine
 
         static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
         {
-            var copy = new GameObject(source.name, source.transform is RectTransform);
+            var copy = new GameObject(parent == null ? source.name + "(Clone)" : source.name, source.transform is RectTransform);
             copy.tag = source.tag;
             copy.activeSelf = source.activeSelf;
             map[source] = copy;

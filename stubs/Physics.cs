@@ -73,24 +73,6 @@ namespace UnityEngine
                 rb.transform.position += (Vector3)(rb.velocity * Time.deltaTime);
 
             List<Collider2D> all = Colliders();
-            List<Collider2D> solid = all.Where(c => !c.isTrigger).ToList();
-            foreach (Rigidbody2D rb in Bodies().ToList())
-            {
-                List<Collider2D> own = solid.Where(c => c.gameObject == rb.gameObject).ToList();
-                if (own.Count == 0) continue;
-                World.contacts.TryGetValue(rb, out HashSet<Collider2D> before);
-                HashSet<Collider2D> now = Touching(own, solid);
-                List<Collider2D> fresh = now.Where(c => before == null || !before.Contains(c)).ToList();
-                if (fresh.Count > 0 && rb.before.HasValue)
-                {
-                    rb.transform.position = rb.before.Value;
-                    foreach (MonoBehaviour b in rb.gameObject.components.OfType<MonoBehaviour>().ToList())
-                        World.Call(b, "OnCollisionEnter2D", new Collision2D { collider = fresh[0] });
-                    now = Touching(own, solid);
-                }
-                World.contacts[rb] = now;
-            }
-
             var pairs = new HashSet<(GameObject, GameObject)>();
             var entered = new List<(Collider2D, Collider2D)>();
             for (int i = 0; i < all.Count; i++)
@@ -106,6 +88,24 @@ namespace UnityEngine
             {
                 Send(a.gameObject, b);
                 Send(b.gameObject, a);
+            }
+
+            List<Collider2D> solid = Colliders().Where(c => !c.isTrigger).ToList();
+            foreach (Rigidbody2D rb in Bodies().ToList())
+            {
+                List<Collider2D> own = solid.Where(c => c.gameObject == rb.gameObject).ToList();
+                if (own.Count == 0) continue;
+                World.contacts.TryGetValue(rb, out HashSet<Collider2D> before);
+                HashSet<Collider2D> now = Touching(own, solid);
+                List<Collider2D> fresh = now.Where(c => before == null || !before.Contains(c)).ToList();
+                if (fresh.Count > 0 && rb.before.HasValue)
+                {
+                    rb.transform.position = rb.before.Value;
+                    foreach (MonoBehaviour b in rb.gameObject.components.OfType<MonoBehaviour>().ToList())
+                        World.Call(b, "OnCollisionEnter2D", new Collision2D { collider = fresh[0] });
+                    now = Touching(own, solid);
+                }
+                World.contacts[rb] = now;
             }
         }
 

@@ -95,7 +95,7 @@ void Drag(Vector2 point)
         stick.OnPointerDown(data);
         pointerDown = true;
     }
-    stick.OnDrag(data);
+    else stick.OnDrag(data);
 }
 
 void Release()

@@ -94,14 +94,14 @@ public abstract class GameTest
     }
 
     /// <summary>A bot of the given type spawned the way GameManager does it, shown after 1 s.</summary>
-    protected static Bot SpawnBot(int type, float x, float y)
+    protected static Bot SpawnBot(int type, float x, float y, bool waitUntilShown = true)
     {
         GameManager gameManager = Find<GameManager>();
         Bot prefab = (Bot)Field(gameManager, "bot_" + type);
         gameManager.numOfBotInMap++;
         Bot bot = UnityEngine.Object.Instantiate(prefab, new Vector2(x * Tile, y * Tile), Quaternion.identity);
         bot.Respawn();
-        Run(1.1f);
+        if (waitUntilShown) Run(1.1f);
         return bot;
     }
 

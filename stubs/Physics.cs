@@ -45,7 +45,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public GameObject gameObject => collider.gameObject;
     }
 
     public struct RaycastHit2D

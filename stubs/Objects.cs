@@ -67,7 +67,7 @@ namespace UnityEngine
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
                 {
                     object value = f.GetValue(from);
-                    if (f.Name == nameof(Transform.parentTransform) || f.Name == nameof(Transform.children)
+                    if (f.IsInitOnly || f.Name == nameof(Transform.parentTransform) || f.Name == nameof(Transform.children)
                         || value is IDictionary || value is IList && !(value is Array)) continue;
                     if (value is Object o && map.TryGetValue(o, out Object mapped)) value = mapped;
                     f.SetValue(to, value);

@@ -470,6 +470,7 @@ public class JobTests : GameTest
         GameObject effect = Object.Instantiate(player.DeadEffect, Vector2.zero, Quaternion.identity);
         GameObject lable = Object.Instantiate(Find<GameManager>().gameOverLable, new Vector2(0, -1), Quaternion.identity);
         Run(0.1f);
+        Assert.False(effect == null);
         Assert.Equal(-0.5f, lable.transform.position.y, 2);
         Run(0.95f);
         Assert.True(effect == null);

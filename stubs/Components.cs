@@ -30,7 +30,7 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled = true;
-        public Bounds bounds => new Bounds(transform.position, transform.worldScale);
+        public Bounds bounds => new Bounds(transform.position, transform.lossyScale);
     }
 
     public class SpriteRenderer : Renderer

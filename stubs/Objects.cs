@@ -209,7 +209,7 @@ namespace UnityEngine
         public Vector3 localScale { get => scale; set => scale = value; }
         public Vector3 localEulerAngles { get => euler; set { euler = value; localRot = Quaternion.Euler(value); } }
 
-        Vector3 lossyScale => parentTransform == null ? scale : Mul(parentTransform.lossyScale, scale);
+        internal Vector3 lossyScale => parentTransform == null ? scale : Mul(parentTransform.lossyScale, scale);
         static Vector3 Mul(Vector3 a, Vector3 b) => new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
         static float Div(float a, float b) => b == 0 ? 0 : a / b;
 
@@ -230,8 +230,6 @@ namespace UnityEngine
                 localPos = new Vector3(Div(local.x, s.x), Div(local.y, s.y), Div(local.z, s.z));
             }
         }
-
-        internal Vector3 worldScale => lossyScale;
 
         public Transform parent { get => parentTransform; set => SetParent(value); }
 

@@ -36,7 +36,7 @@ namespace UnityEngine
         {
             get
             {
-                Vector3 s = transform.worldScale;
+                Vector3 s = transform.lossyScale;
                 return new Vector2(Math.Abs(size.x * s.x) / 2, Math.Abs(size.y * s.y) / 2);
             }
         }

@@ -339,8 +339,8 @@ public class GameManager : MonoBehaviour
         PlayerPrefs.SetString("isGameSuccess", "TRUE");
         int current_levelUnlock = PlayerPrefs.GetInt("level unlock");
         // The unlock count only advances when the level just beaten is the highest one unlocked,
-        // so replaying an earlier level never unlocks anything new.
-        if(PlayerPrefs.GetInt("level picked") >= current_levelUnlock)
+        // so replaying an earlier level never unlocks anything new, and never past level 85.
+        if(PlayerPrefs.GetInt("level picked") >= current_levelUnlock && current_levelUnlock < 85)
         {
             current_levelUnlock++;
             PlayerPrefs.SetInt("level unlock", current_levelUnlock);

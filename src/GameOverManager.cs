@@ -187,9 +187,9 @@ public class GameOverManager: MonoBehaviour{
 		if(stage == 0){
 			stage = 1;
 		}
-		// Only a success advances and saves the level, so level 4 loads "Map 5". Otherwise the
-		// same map reloads.
-		if(isGameSuccess == "TRUE"){
+		// Only a success below the last level, 85, advances and saves the level, so level 4 loads
+		// "Map 5". Otherwise the same map reloads.
+		if(isGameSuccess == "TRUE" && stage < 85){
 			stage+=1;
 			PlayerPrefs.SetInt("level picked", stage);
 		}

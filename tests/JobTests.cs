@@ -255,6 +255,17 @@ public class JobTests : GameTest
         Assert.Equal("Map 1", Engine.sceneName);
         Run(0.2f);
         Assert.Equal("GameOver", Engine.sceneName);
+
+        // The last level unlocks nothing past itself, and its game-over screen starts cleanly.
+        PlayerPrefs.SetInt("level picked", 85);
+        PlayerPrefs.SetInt("level unlock", 85);
+        Load("Map 85", () => Find<GameManager>().maximumOfBotInMap = 0);
+        Find<GameManager>().totalBots = 1;
+        Blast(SpawnBot(1, 4, 6).transform.position);
+        Assert.Equal(85, PlayerPrefs.GetInt("level unlock"));
+        Run(2.1f);
+        Assert.Equal("GameOver", Engine.sceneName);
+        Assert.Equal(0, Count("Exception"));
     }
 
     [Fact]
@@ -379,6 +390,14 @@ public class JobTests : GameTest
         Engine.Step(Frame);
         Assert.Equal("Map 5", Engine.sceneName);
         Assert.Equal(5, PlayerPrefs.GetInt("level picked"));
+
+        // After the last level, Play replays it: there is no level 86.
+        PlayerPrefs.SetInt("level picked", 85);
+        Load("GameOver");
+        Find<GameOverManager>().OnPlay();
+        Engine.Step(Frame);
+        Assert.Equal("Map 85", Engine.sceneName);
+        Assert.Equal(85, PlayerPrefs.GetInt("level picked"));
     }
 
     [Fact]

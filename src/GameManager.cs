@@ -322,8 +322,11 @@ public class GameManager : MonoBehaviour
     public void checkGameOver()
     {
         
-        // Both checks run independently. If the last bot dies on the same call that the last life
-        // is lost, MissionSuccess and then MissionFail both run and GameOver is entered twice.
+        // Once the game is over its result stands, so a later kill or lost life changes nothing.
+        if (isGameOver)
+        {
+            return;
+        }
         if (totalBots<=0)
         {
             MissionSuccess();

@@ -82,7 +82,11 @@ public class MainHouse : MonoBehaviour
             soundManager.PlayMainHouseExploreSound();
             Debug.Log("MainHouse explore!");
 
-            gameManager.MissionFail();
+            // A mission already won or lost keeps its result.
+            if (!gameManager.isGameOverStatus())
+            {
+                gameManager.MissionFail();
+            }
         }
     }
 }

@@ -65,7 +65,11 @@ public class MainHouse : MonoBehaviour
         isRockBuilded = true;
         timeLiveCounter = 0;
         // The existing wall object is turned into rock in place, so wall_ must already have been
-        // set by createBrickWall during Start.
+        // set by createBrickWall during Start; the pieces it holds are removed first.
+        foreach (Transform piece in wall_.transform)
+        {
+            Destroy(piece.gameObject);
+        }
         wall_.makeRockwall(wall_.transform.position);
     }
     public void Explore()

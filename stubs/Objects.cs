@@ -198,7 +198,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal Transform parentTransform;
         internal List<Transform> children = new List<Transform>();
@@ -251,6 +251,8 @@ namespace UnityEngine
         }
 
         public Transform GetChild(int index) => children[index];
+        /// <summary>The children, as they are when the loop starts.</summary>
+        public IEnumerator GetEnumerator() => children.ToList().GetEnumerator();
 
         internal RectTransform ToRect()
         {

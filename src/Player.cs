@@ -246,6 +246,10 @@ public class Player : MonoBehaviour
     public void Die()
     {
         this.enabled = false;
+        // A blink still running from an upgrade would show the dead tank again, so it ends here.
+        CancelInvoke();
+        timeFlipCounter = 0;
+        isRender = false;
         GetComponent<Renderer>().enabled = false;
         GetComponent<BoxCollider2D>().enabled = false;
         Instantiate(DeadEffect, this.transform.position, this.transform.rotation);

@@ -95,7 +95,7 @@ public class VirtureJoyStick : MonoBehaviour, IDragHandler, IPointerDownHandler,
                 var y = (bgJoyStick.rectTransform.pivot.y == 1) ? localPoint.y * 2 : localPoint.y *2;
 
                 //set gioi han vung di chuyen
-                InputDirection = new Vector2(x, y);
+                InputDirection = Vector2.ClampMagnitude(new Vector2(x, y), 1);
 
                 //set vi tri joyStick di chuyen
                 joyStickImage.rectTransform.anchoredPosition = new Vector2(InputDirection.x * (bgJoyStick.rectTransform.sizeDelta.x / 3), InputDirection.y * (bgJoyStick.rectTransform.sizeDelta.y / 3));

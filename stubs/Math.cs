@@ -18,6 +18,11 @@ namespace UnityEngine
             float m = (float)Math.Sqrt(x * x + y * y);
             if (m > 1e-5f) { x /= m; y /= m; } else { x = 0; y = 0; }
         }
+        public static Vector2 ClampMagnitude(Vector2 v, float maxLength)
+        {
+            float m = (float)Math.Sqrt(v.x * v.x + v.y * v.y);
+            return m > maxLength ? v * (maxLength / m) : v;
+        }
         public static implicit operator Vector3(Vector2 v) => new Vector3(v.x, v.y, 0);
         public static implicit operator Vector2(Vector3 v) => new Vector2(v.x, v.y);
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);

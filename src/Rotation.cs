@@ -17,9 +17,8 @@ public class Rotation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // Rotation grows with the frame count rather than with time, so the spin speed depends on
-        // the frame rate.
-        targetRotation += 10;
+        // Rotation grows with time: 10 a frame at the game's 30 frames a second.
+        targetRotation += 300 * Time.deltaTime;
 
         selfAnchor.rotation = Quaternion.Euler(0, 0, -speed * targetRotation);
     }

@@ -119,6 +119,10 @@ public class AdsManager : MonoBehaviour
 
     private void requestFullAdmob()
     {
+        if (interstitial != null)
+        {
+            interstitial.Destroy();
+        }
         // Any os value other than "android" uses the iOS IDs.
         if (os.Equals("android"))
         {
@@ -135,6 +139,10 @@ public class AdsManager : MonoBehaviour
 
     private void requestFullFbAds()
     {
+        if (interstitialFb != null)
+        {
+            interstitialFb.Dispose();
+        }
         if (os.Equals("android"))
         {
             interstitialFb = new InterstitialAd(config.idFullFbAndroid);

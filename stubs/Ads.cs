@@ -26,6 +26,7 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Debug.Log("AdMob ad " + adUnitId + " shown");
         }
+        public void Destroy() => loaded = false;
     }
 
     public class Reward : EventArgs { }

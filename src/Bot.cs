@@ -207,8 +207,8 @@ public class Bot : MonoBehaviour {
         StartCoroutine(RespawnPlayer(1f));
         // Both positions start equal, so the first CheckMoving sees no movement and picks an
         // initial heading.
-        oldPosition = (Vector2)transform.position;
-        newPosition = (Vector2)transform.position;
+        oldPosition = transform.position;
+        newPosition = transform.position;
     }
 
     IEnumerator RespawnPlayer(float time) {
@@ -232,7 +232,7 @@ public class Bot : MonoBehaviour {
             if (Mathf.Abs(newPosition.x - oldPosition.x) + Mathf.Abs(newPosition.y - oldPosition.y) <= 0.003f && GetComponent<Renderer>().enabled)
                 makeDicition();
 
-            oldPosition = (Vector2)transform.position;
+            oldPosition = transform.position;
         }
 
     }

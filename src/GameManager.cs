@@ -307,7 +307,7 @@ public class GameManager : MonoBehaviour
     public void AddPoint(int pointPlus, Vector2 pos)
     {
         playerPoint += pointPlus;
-        Text point_ = Instantiate(point, pos, transform.rotation) as Text;
+        Text point_ = Instantiate(point, pos, transform.rotation);
 
 
         // The floating score text is parented under the Controller object, and its position is
@@ -382,7 +382,7 @@ public class GameManager : MonoBehaviour
         // With the time scale at zero, Update still runs but deltaTime-based movement and
         // WaitForSeconds coroutines stop until UnPauseGame sets it back to 1.
         Time.timeScale = 0;
-        statusLable = Instantiate(gamePauseLable, map.transform.position, transform.rotation) as GameObject;
+        statusLable = Instantiate(gamePauseLable, map.transform.position, transform.rotation);
     }
 
     public void UnPauseGame()

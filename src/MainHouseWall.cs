@@ -31,47 +31,47 @@ public class MainHouseWall : MonoBehaviour
 	/// offsets 1.5 and 2 land at 0.36 and 0.48, and y offsets 0.5, 1.5 at 0.12 and 0.36.
 	/// </summary>
 	public void makeBrickWall(Vector2 centrePoint) {
-		GameObject brick1 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
-		GameObject brick2 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
-		GameObject brick3 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick1 = Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
+		GameObject brick2 = Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
+		GameObject brick3 = Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
 
         // Second column on the left, half a tile further out than brick1..brick3, so the left side
         // is two bricks thick.
-        GameObject brick1_ = (GameObject)Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
-        GameObject brick2_ = (GameObject)Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
-        GameObject brick3_ = (GameObject)Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
+        GameObject brick1_ = Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
+        GameObject brick2_ = Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
+        GameObject brick3_ = Instantiate(brick, new Vector2(centrePoint.x - map.titleWidth * 2, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
 
 
         // brickHouse pieces sit at x of plus or minus 0.625 tiles and y of plus or minus 1.25 or
         // 1.75 tiles, closing the top and bottom over the base in half-tile rows.
-        GameObject brickHouse1 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.25f), this.transform.rotation);
-		GameObject brickHouse2 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.25f), this.transform.rotation);
-		GameObject brickHouse3 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.75f), this.transform.rotation);
-		GameObject brickHouse4 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.75f), this.transform.rotation);
+        GameObject brickHouse1 = Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.25f), this.transform.rotation);
+		GameObject brickHouse2 = Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.25f), this.transform.rotation);
+		GameObject brickHouse3 = Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.75f), this.transform.rotation);
+		GameObject brickHouse4 = Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.75f), this.transform.rotation);
 
 
 		// Right side mirrors the left: 1.5-tile column plus 2-tile column, giving two bricks of
 		// thickness.
-		GameObject brick4 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 2, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
-		GameObject brick5 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
-		GameObject brick6 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
-		GameObject brick7 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
+		GameObject brick4 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 2, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick5 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick6 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
+		GameObject brick7 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
 		// brick8 and brick11 fill the lower left corner; brick12 and brick13 do the same on the
 		// lower right.
-		GameObject brick8 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
-        GameObject brick9 = (GameObject)Instantiate(brick, new Vector2(centrePoint.x + map.titleWidth * 2, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
-        GameObject brick10 = (GameObject)Instantiate(brick, new Vector2(centrePoint.x + map.titleWidth * 2, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
+		GameObject brick8 = Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+        GameObject brick9 = Instantiate(brick, new Vector2(centrePoint.x + map.titleWidth * 2, centrePoint.y + map.titleWidth * 0.5f), this.transform.rotation);
+        GameObject brick10 = Instantiate(brick, new Vector2(centrePoint.x + map.titleWidth * 2, centrePoint.y - map.titleWidth * 0.5f), this.transform.rotation);
 
 
-        GameObject brick11 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 2, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+        GameObject brick11 = Instantiate (brick, new Vector2 (centrePoint.x - map.titleWidth * 2, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
-		GameObject brickHouse5 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.25f), this.transform.rotation);
-		GameObject brickHouse6 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.25f), this.transform.rotation);
-		GameObject brickHouse7 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.75f), this.transform.rotation);
-		GameObject brickHouse8 = (GameObject)Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.75f), this.transform.rotation);
+		GameObject brickHouse5 = Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.25f), this.transform.rotation);
+		GameObject brickHouse6 = Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.25f), this.transform.rotation);
+		GameObject brickHouse7 = Instantiate (brickHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.75f), this.transform.rotation);
+		GameObject brickHouse8 = Instantiate (brickHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.75f), this.transform.rotation);
 
-		GameObject brick12 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
-		GameObject brick13 = (GameObject)Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 2, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick12 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 1.5f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick13 = Instantiate (brick, new Vector2 (centrePoint.x + map.titleWidth * 2, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
 		// Every instantiated piece must be listed here; one left out stays in the scene after
 		// DestroyWall.
@@ -106,24 +106,24 @@ public class MainHouseWall : MonoBehaviour
 	/// rockHouse row at plus or minus 1.5 tiles, so it has 12 pieces to the brick wall's 24.
 	/// </summary>
 	public void makeRockwall(Vector2 centrePoint){
-		GameObject brick1 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick2 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick3 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject brick1 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject brick2 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject brick3 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
 
-		GameObject brickHouse1 = (GameObject)Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-		GameObject brickHouse2 = (GameObject)Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-
-
-		GameObject brick5 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-		GameObject brick6 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick7 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick8 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brickHouse1 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject brickHouse2 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
 
 
-		GameObject brickHouse5 = (GameObject)Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
-		GameObject brickHouse6 = (GameObject)Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brick5 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject brick6 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject brick7 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject brick8 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
-		GameObject brick12 = (GameObject)Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+
+		GameObject brickHouse5 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject brickHouse6 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+
+		GameObject brick12 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
 		// Same parenting rule as the brick wall: each piece must be a child to be removed along
 		// with this object.

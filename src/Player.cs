@@ -270,7 +270,7 @@ public class Player : MonoBehaviour
 
     public void Respawn()
     {
-        GameObject reSpawnEf = Instantiate(reSpawnEffect, this.transform.position, this.transform.rotation) as GameObject;
+        GameObject reSpawnEf = Instantiate(reSpawnEffect, this.transform.position, this.transform.rotation);
         reSpawnEf.transform.parent = this.transform;
         // The coroutine runs on this MonoBehaviour, which Die has disabled; Unity still runs
         // coroutines on a disabled component.

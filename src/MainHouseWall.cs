@@ -106,39 +106,39 @@ public class MainHouseWall : MonoBehaviour
 	/// rockHouse row at plus or minus 1.5 tiles, so it has 12 pieces to the brick wall's 24.
 	/// </summary>
 	public void makeRockwall(Vector2 centrePoint){
-		GameObject brick1 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick2 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick3 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject rock1 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject rock2 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject rock3 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
 
-		GameObject brickHouse1 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-		GameObject brickHouse2 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-
-
-		GameObject brick5 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
-		GameObject brick6 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick7 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
-		GameObject brick8 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject rockHouse1 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject rockHouse2 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
 
 
-		GameObject brickHouse5 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
-		GameObject brickHouse6 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject rock5 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 1.5f), this.gameObject.transform.rotation);
+		GameObject rock6 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y + map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject rock7 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 0.5f), this.gameObject.transform.rotation);
+		GameObject rock8 = Instantiate (rock, new Vector2 (centrePoint.x - map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
-		GameObject brick12 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+
+		GameObject rockHouse5 = Instantiate (rockHouse, new Vector2 (centrePoint.x - map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+		GameObject rockHouse6 = Instantiate (rockHouse, new Vector2 (centrePoint.x + map.titleWidth * 0.625f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
+
+		GameObject rock12 = Instantiate (rock, new Vector2 (centrePoint.x + map.titleWidth * 1.75f, centrePoint.y - map.titleWidth * 1.5f), this.transform.rotation);
 
 		// Same parenting rule as the brick wall: each piece must be a child to be removed along
 		// with this object.
-		brick1.transform.SetParent (this.transform);
-		brick2.transform.SetParent (this.transform);
-		brick3.transform.SetParent (this.transform);
-		brickHouse1.transform.SetParent (this.transform);
-		brickHouse2.transform.SetParent (this.transform);
-		brick5.transform.SetParent (this.transform);
-		brick6.transform.SetParent (this.transform);
-		brick7.transform.SetParent (this.transform);
-		brick8.transform.SetParent (this.transform);
-		brickHouse5.transform.SetParent (this.transform);
-		brickHouse6.transform.SetParent (this.transform);
-		brick12.transform.SetParent (this.transform);
+		rock1.transform.SetParent (this.transform);
+		rock2.transform.SetParent (this.transform);
+		rock3.transform.SetParent (this.transform);
+		rockHouse1.transform.SetParent (this.transform);
+		rockHouse2.transform.SetParent (this.transform);
+		rock5.transform.SetParent (this.transform);
+		rock6.transform.SetParent (this.transform);
+		rock7.transform.SetParent (this.transform);
+		rock8.transform.SetParent (this.transform);
+		rockHouse5.transform.SetParent (this.transform);
+		rockHouse6.transform.SetParent (this.transform);
+		rock12.transform.SetParent (this.transform);
 	}
 
 	/// <summary>

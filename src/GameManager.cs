@@ -72,9 +72,6 @@ public class GameManager : MonoBehaviour
     void Start()
     {
        
-        int leveltocheck = PlayerPrefs.GetInt("level picked");
-        
-        leveltocheck = leveltocheck % 2;
         mapManager = FindObjectOfType<MapManager>();
         
         liveManager = FindObjectOfType<LiveManager>();

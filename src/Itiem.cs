@@ -120,11 +120,11 @@ public class Itiem : MonoBehaviour
         isRender = !isRender;
         if (isRender)
         {
-            gameObject.gameObject.GetComponent<Renderer>().enabled = true;
+            gameObject.GetComponent<Renderer>().enabled = true;
         }
         else
         {
-            gameObject.gameObject.GetComponent<Renderer>().enabled = false;
+            gameObject.GetComponent<Renderer>().enabled = false;
         }
     }
 

@@ -91,8 +91,8 @@ public class VirtureJoyStick : MonoBehaviour, IDragHandler, IPointerDownHandler,
                 // Doubling maps a centred pivot's -0.5..0.5 to -1..1. The knob then sits at that
                 // value times a third of the pad size. For example, x = 1 on a 300-wide pad puts
                 // it 100 units right.
-                var x = (bgJoyStick.rectTransform.pivot.x == 1) ? localPoint.x * 2 : localPoint.x *2;
-                var y = (bgJoyStick.rectTransform.pivot.y == 1) ? localPoint.y * 2 : localPoint.y *2;
+                var x = localPoint.x * 2;
+                var y = localPoint.y * 2;
 
                 //set gioi han vung di chuyen
                 InputDirection = Vector2.ClampMagnitude(new Vector2(x, y), 1);

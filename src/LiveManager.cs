@@ -39,11 +39,11 @@ public class LiveManager : MonoBehaviour
 		isRender = !isRender;
 		if(isRender)
 		{
-			text.GetComponent<Text>().enabled = true;
+			text.enabled = true;
 		}
 		else
 		{
-			text.GetComponent<Text>().enabled = false;
+			text.enabled = false;
 		}
 		
 		// Adds one frame's deltaTime per flip. The blink ends once these sum to timeFlip, leaving
